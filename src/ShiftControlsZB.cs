@@ -1,0 +1,7 @@
+using UnityEngine;
+/// <summary>
+/// The car's gear controls
+/// </summary>
+public class ShiftControlsZB : MonoBehaviour
+{
+}
