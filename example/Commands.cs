@@ -34,7 +34,7 @@ public static class Commands
                 Host.Frame(Step);
                 return;
             case "wait":
-                for (int n = (int)Math.Round(float.Parse(words[1]) / Step); n > 0; n--)
+                for (int n = (int)Math.Round(float.Parse(words[1], CultureInfo.InvariantCulture) / Step); n > 0; n--)
                 {
                     Host.Frame(Step);
                 }
@@ -68,7 +68,7 @@ public static class Commands
                 ((Button)part).onClick.Invoke();
                 break;
             case "slide":
-                ((Slider)part).value = float.Parse(words[2]);
+                ((Slider)part).value = float.Parse(words[2], CultureInfo.InvariantCulture);
                 break;
             case "enter":
                 car.SendMessage("OnTriggerEnter", part);
@@ -77,7 +77,7 @@ public static class Commands
                 car.SendMessage("OnTriggerExit", part);
                 break;
             case "stay":
-                for (int n = int.Parse(words[2]); n > 0 && target.activeInHierarchy; n--)
+                for (int n = int.Parse(words[2]); n > 0 && target && target.activeInHierarchy; n--)
                 {
                     car.SendMessage("OnTriggerStay", part);
                     Host.Frame(Step);
