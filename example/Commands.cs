@@ -55,11 +55,12 @@ public static class Commands
         }
         var target = words.Length > 1 ? GameObject.Find(words[1]) : null;
         var car = GameObject.Find("Car");
-        Component part = words[0] == "click" ? target?.GetComponent<Button>() : words[0] == "slide" ? target?.GetComponent<Slider>() : target?.GetComponent<Collider>();
+        string kind = words[0] == "click" ? "button" : words[0] == "slide" ? "slider" : "trigger";
+        Component part = kind == "button" ? target?.GetComponent<Button>() : kind == "slider" ? target?.GetComponent<Slider>() : target?.GetComponent<Collider>();
         // A hidden screen's canvas group blocks no raycasts, so its buttons take no clicks.
-        if (part == null || words[0] == "click" && Hidden(target.transform))
+        if (part == null || kind == "button" && Hidden(target.transform))
         {
-            Console.WriteLine($"no active {(words[0] == "click" ? "button" : words[0] == "slide" ? "slider" : "trigger")} named {(words.Length > 1 ? words[1] : "")}");
+            Console.WriteLine($"no active {kind} named {(words.Length > 1 ? words[1] : "")}");
             return;
         }
         switch (words[0])
