@@ -51,7 +51,7 @@ public class UIManager : Singleton<UIManager>
             screenRefs.Add(screen, null);
         }
         Debug.Log("initFirst");
-        if (transform.childCount <= 1)
+        if (transform.childCount == 0)
             return;
         //Replace null references with actual screen references. 
         foreach (Transform child in transform)

@@ -33,6 +33,16 @@ public class GameTests
         Play("click DoneButton", "wait 1");
         Assert.Equal((1f, true, true), State("MainMenu"));
         Assert.Equal((0f, false, false), State("Settings"));
+
+        // A UI root that holds a single screen still registers it.
+        var lone = new GameObject("LoneUI").AddComponent<UIManager>();
+        var screen = new GameObject("LoneScreen").AddComponent<UIScreen>();
+        screen.transform.SetParent(lone.transform);
+        screen.screenID = UIScreenType.Store;
+        screen.isVisible = false;
+        Play("wait 0.1");
+        lone.ShowScreen(UIScreenType.Store);
+        Assert.True(screen.isVisible);
     }
 
     [Fact]
