@@ -8,8 +8,8 @@ public class ParkingZ : MonoBehaviour
     [SerializeField] GameObject[] checkPoints2;
 
     public GameObject[] parkings;
-    int i;
-    int i2;
+    int checkPointIndex;
+    int checkPointIndex2;
     GameObject parking, parkedCar;
     public Image park;
     public ShiftControlsZB shiftControls;
@@ -43,13 +43,13 @@ public class ParkingZ : MonoBehaviour
     /// </summary>
     void Update ()
     {
-        if (i < checkPoints.Length && checkPoints[i] != null)
+        if (checkPointIndex < checkPoints.Length && checkPoints[checkPointIndex] != null)
         {
-            checkPoints[i].SetActive(true);
+            checkPoints[checkPointIndex].SetActive(true);
         }
-        if (i2 < checkPoints2.Length && checkPoints2[i2] != null)
+        if (checkPointIndex2 < checkPoints2.Length && checkPoints2[checkPointIndex2] != null)
         {
-            checkPoints2[i2].SetActive(true);
+            checkPoints2[checkPointIndex2].SetActive(true);
         }
     }
 
@@ -99,10 +99,10 @@ public class ParkingZ : MonoBehaviour
         {
             Destroy(other.gameObject);
             aud.PlayOneShot(clp);
-            i++;
+            checkPointIndex++;
             // Exact equality means the objective completes once, when the last checkpoint of the
             // route is counted.
-            if (i == checkPoints.Length)
+            if (checkPointIndex == checkPoints.Length)
             {
                 GameController.instance.CompleteObjective(1);
                 GameController.instance.timerStart = false;
@@ -120,8 +120,8 @@ public class ParkingZ : MonoBehaviour
         {
             Destroy(other.gameObject);
             aud.PlayOneShot(clp);
-            i2++;
-            if (i2 == checkPoints2.Length)
+            checkPointIndex2++;
+            if (checkPointIndex2 == checkPoints2.Length)
             {
                 GameController.instance.CompleteObjective(2);
                 GameController.instance.timerStart = false;
