@@ -368,7 +368,7 @@ namespace UnityEngine.Events
     }
 }
 
-// parkingZ.cs imports DOTween's namespace and uses nothing from it; a namespace with no type in
+// ParkingZ.cs imports DOTween's namespace and uses nothing from it; a namespace with no type in
 // it is not in the assembly, so it holds one.
 namespace DG.Tweening
 {
